@@ -31,8 +31,8 @@ namespace Excel2FLD
         private Range cells_comment;
         private System.Data.DataTable ValueType;
         /// <summary>
-        /// Kept in a static field so the same delegate instance goes to both AddEventHandler and
-        /// RemoveEventHandler.
+        /// Kept in a static field so the same delegate instance goes to both += and -= of
+        /// WorkbookBeforeClose.
         /// </summary>
         private static AppEvents_WorkbookBeforeCloseEventHandler EventDel_BeforeBookClose = BeforeBookClose;
         private string HelpFile_path;
@@ -137,6 +137,69 @@ namespace Excel2FLD
         private System.Windows.Forms.NumericUpDown GridRow_num;
         private System.Windows.Forms.Label OneFileM_Comment_skip_label;
         private System.Windows.Forms.NumericUpDown OneFileM_Comment_skip_num;
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public ExcelFile2MAVS()
+        {
+            InitializeComponent();
+
+            // リスト編集用データグリッドの初期化
+            ValueType = new System.Data.DataTable();
+            DataGridView_init();
+
+            // 格納フォルダの初期化
+            Init_Prop_Settings();
+            SaveDir_tBox.Text = Params.default_saveDir;
+
+            // ヘルプファイルの該当チャプター
+            HelpFile_path = Params.helpfile_name + "::/" + Params.chapterfile_name;
+
+            // 前回の設定を戻す：scat_rBtnはハンドラ登録前にチェックされているので、ndimはここで合わせる
+            int saved_ndim = Excel2FLD.Properties.Settings.Default.ndim;
+            int[] saved_dims = { Excel2FLD.Properties.Settings.Default.dim1,
+                                 Excel2FLD.Properties.Settings.Default.dim2,
+                                 Excel2FLD.Properties.Settings.Default.dim3 };
+            grid2D_rBtn.Checked = (saved_ndim == 2);
+            grid3D_rBtn.Checked = (saved_ndim == 3);
+            scat_rBtn.Checked = (saved_ndim != 2 && saved_ndim != 3);
+            ndim = scat_rBtn.Checked ? 1 : saved_ndim;
+            Excel2FLD.Properties.Settings.Default.ndim = ndim;
+            list_grid_I_num.Value = saved_dims[0];
+            list_grid_J_num.Value = saved_dims[1];
+            list_grid_K_num.Value = saved_dims[2];
+            Array.Copy(saved_dims, dims, 3);
+
+            // ファイルが渡されていなければ読み込みモードを選ぶ。キャンセルなら終了する
+            if (string.IsNullOrEmpty(Params.excel_filename))
+            {
+                StartDlg = new Start();
+                if (StartDlg.ShowDialog() != DialogResult.OK)
+                {
+                    StartDlg.Dispose();
+                    this.Dispose();
+                    return;
+                }
+                StartDlg.Dispose();
+            }
+
+            // Excelを起動する
+            ExcelApp = new Microsoft.Office.Interop.Excel.Application();
+            ExcelApp.Visible = true;
+            ExcelApp.WorkbookBeforeClose += EventDel_BeforeBookClose;
+
+            // 選ばれたファイルを開く：0は1ファイル、1と2は複数ファイル
+            if (Params.reader_mode == 0)
+            {
+                Read_Excelfile(Params.excel_filename);
+            }
+            else
+            {
+                MultiExcel_cBox.Checked = true;
+                Open_FileList_btn_Click(this, EventArgs.Empty);
+            }
+        }
 
         // Excelファイル操作
         private static void BeforeBookClose(Workbook Wb, ref bool Cancel)
@@ -577,9 +640,9 @@ namespace Excel2FLD
                 // The close handler cancels every workbook close, so it is detached around this
                 // tool's own Close and attached again right after. Otherwise the tool's own close
                 // would be vetoed and the warning shown.
-                new ComAwareEventInfo(typeof(AppEvents_Event), "WorkbookBeforeClose").RemoveEventHandler(ExcelApp, EventDel_BeforeBookClose);
+                ExcelApp.WorkbookBeforeClose -= EventDel_BeforeBookClose;
                 wb.Close(false, Type.Missing, Type.Missing);
-                new ComAwareEventInfo(typeof(AppEvents_Event), "WorkbookBeforeClose").AddEventHandler(ExcelApp, EventDel_BeforeBookClose);
+                ExcelApp.WorkbookBeforeClose += EventDel_BeforeBookClose;
             }
             
             // エクセルファイルを開く
@@ -607,9 +670,9 @@ namespace Excel2FLD
         {
             if (wb != null)
             {
-                new ComAwareEventInfo(typeof(AppEvents_Event), "WorkbookBeforeClose").RemoveEventHandler(ExcelApp, EventDel_BeforeBookClose);
+                ExcelApp.WorkbookBeforeClose -= EventDel_BeforeBookClose;
                 wb.Close(false, Type.Missing, Type.Missing);
-                new ComAwareEventInfo(typeof(AppEvents_Event), "WorkbookBeforeClose").AddEventHandler(ExcelApp, EventDel_BeforeBookClose);
+                ExcelApp.WorkbookBeforeClose += EventDel_BeforeBookClose;
             }
 
             // エクセルファイルを開く
@@ -862,14 +925,18 @@ namespace Excel2FLD
             // Settings are saved first. The close handler is removed before the workbook is closed
             // unsaved, so that close is not vetoed. COM objects are released after Quit.
             Excel2FLD.Properties.Settings.Default.Save();
-            new ComAwareEventInfo(typeof(AppEvents_Event), "WorkbookBeforeClose").RemoveEventHandler(ExcelApp, EventDel_BeforeBookClose);
+            ExcelApp.WorkbookBeforeClose -= EventDel_BeforeBookClose;
             if(wb != null) { wb.Close(false, Missing.Value, Missing.Value); }
             ExcelApp.Quit();
+            // Only COM objects can be released; Excel's objects are COM objects on Windows.
+            if (System.Runtime.InteropServices.Marshal.IsComObject(ExcelApp))
+            {
             if(cells != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(cells); }
             if(cells_comment != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(cells_comment); }
             if(ws != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(ws); }
             if(wb != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(wb); }
             System.Runtime.InteropServices.Marshal.ReleaseComObject(ExcelApp);
+            }
         }
         // 格納フォルダ・ファイル名指定動作
         private void SaveDir_cBox_CheckedChanged(object sender, EventArgs e)

@@ -29,7 +29,17 @@ namespace Excel2FLD
 		private static void Main(string[] args)
 		{
 			//Excelがインストールされているかの確認
-			if (Type.GetTypeFromProgID("Excel.Application") == null)
+			Type excelType;
+			try
+			{
+				excelType = Type.GetTypeFromProgID("Excel.Application");
+			}
+			catch (NotImplementedException)
+			{
+				// Mono has no COM activation: there Excel's automation assembly must load instead
+				excelType = Type.GetType("Microsoft.Office.Interop.Excel.Application, Microsoft.Office.Interop.Excel");
+			}
+			if (excelType == null)
 			{
 				//システムメッセージボックスを使用するのに変わる
 				MessageBox.Show(
