@@ -20,5 +20,39 @@ namespace Excel2FLD.Tests
 				Assert.True(Ui.Get<Button>(form, "RangeImport_btn").Enabled);
 			}, csv);
 		}
+
+		[Fact]
+		public void J4_the_Start_dialog_chooses_how_to_read()
+		{
+			// An empty folder is refused and the dialog stays; Cancel then ends the program.
+			string a = Ui.File("a.csv", "1,2", "3,4");
+			string empty = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Ui.Work, "empty")).FullName;
+			bool opened = false;
+			Ui.When(f => f is Start, f => Ui.Click(f, "Floder_btn"));
+			Ui.Choose(empty);
+			Ui.Answer(DialogResult.OK);
+			Ui.When(f => f is Start, f => Ui.Click(f, "Cancel_btn"));
+			Ui.Main(form => opened = true);
+			Assert.False(opened);
+			Assert.Equal(new[] { Resources.NO_FILE_DIR_MES }, Ui.Messages);
+
+			// Several files: multi-workbook mode, through the file list, on the first file.
+			string b = Ui.File("b.csv", "5,6", "7,8");
+			Ui.When(f => f is Start, f => Ui.Click(f, "MulitFile_btn"));
+			Ui.Choose(a, b);
+			Ui.When(f => f is FileList, f => Ui.Click(f, "Close_btn"));
+			Ui.Main(form =>
+			{
+				Assert.True(Ui.Get<CheckBox>(form, "MultiExcel_cBox").Checked);
+				Assert.Equal("2", Ui.Get<Label>(form, "FileNumVal_label").Text);
+				Assert.Equal(new[] { a, b }, Params.excel_filenames);
+				Assert.Equal(a, Ui.Get<TextBox>(form, "Excelfile_tBox").Text);
+			});
+
+			// One file: opened.
+			Ui.When(f => f is Start, f => Ui.Click(f, "oneFile_btn"));
+			Ui.Choose(b);
+			Ui.Main(form => Assert.Equal(b, Ui.Get<TextBox>(form, "Excelfile_tBox").Text));
+		}
 	}
 }

@@ -30,7 +30,7 @@ namespace Excel2FLD.Tests
 			string key = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine/software/dortelio systems/microavs/20.0");
 			Directory.CreateDirectory(key);
 			System.IO.File.WriteAllText(Path.Combine(key, "values.xml"),
-				"<values><value name=\"DIR\" type=\"string\">" + Root + "/stubs/MicroAVS</value></values>");
+				"<values><value name=\"DIR\" type=\"string\">" + Root + "/stubs/viewer</value></values>");
 		}
 
 		/// <summary>
@@ -59,10 +59,13 @@ namespace Excel2FLD.Tests
 				ExcelFile2MAVS form = Application.OpenForms.OfType<ExcelFile2MAVS>().FirstOrDefault(f => f.Visible);
 				if (form == null) { return; }
 				start.Stop();
-				try { steps(form); }
-				catch (Exception e) { failure = e; }
-				answers.Clear();
-				if (!form.IsDisposed) { form.Close(); }
+				form.BeginInvoke((MethodInvoker)delegate
+				{
+					try { steps(form); }
+					catch (Exception e) { failure = e; }
+					answers.Clear();
+					if (!form.IsDisposed) { form.Close(); }
+				});
 			};
 			start.Start();
 			typeof(Program).GetMethod("Main", Any).Invoke(null, new object[] { args });
@@ -72,9 +75,19 @@ namespace Excel2FLD.Tests
 		}
 
 		/// <summary>
-		/// Acts on the next window that act accepts, once it is shown.
+		/// Acts on the next window that match accepts, once it is shown.
 		/// </summary>
-		public static void When(Func<Form, bool> act)
+		public static void When(Func<Form, bool> match, Action<Form> act)
+		{
+			When(form =>
+			{
+				if (!match(form)) { return false; }
+				form.BeginInvoke(act, form);
+				return true;
+			});
+		}
+
+		static void When(Func<Form, bool> act)
 		{
 			answers.Enqueue(act);
 			if (timer != null) { return; }
@@ -100,7 +113,8 @@ namespace Excel2FLD.Tests
 			{
 				if (form.GetType().Name != "MessageBoxForm") { return false; }
 				Messages.Add((string)Field(form, "msgbox_text"));
-				((Button[])Field(form, "buttons")).First(b => b != null && b.DialogResult == result).PerformClick();
+				Assert.Contains(result.ToString(), Field(form, "msgbox_buttons").ToString());
+				form.DialogResult = result;
 				return true;
 			});
 		}
