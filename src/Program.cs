@@ -176,7 +176,7 @@ Resources.NEED_EXCEL_TITLE,
 				Application.EnableVisualStyles();
 				// This must run before the first window is created, which Application.Run does.
 				Application.SetCompatibleTextRenderingDefault(false);
-				Application.Run(new ExcelFile2MAVS());
+				Application.Run(CreateMainForm());
 			}
 			//インストールフォルダが見つからない場合は終了する
 			catch(NullReferenceException)
@@ -191,6 +191,18 @@ Resources.ERROR, MessageBoxButtons.OK, MessageBoxIcon.Hand
 			catch(ObjectDisposedException)
 			{
 			}
+		}
+
+		/// <summary>
+		/// メインフォームを作る
+		/// </summary>
+		/// <remarks>
+		/// Mono compiles a method whole, and the main form holds Excel's objects, so it is made here
+		/// for Main's Excel check to run even when Excel's automation assembly cannot load.
+		/// </remarks>
+		private static Form CreateMainForm()
+		{
+			return new ExcelFile2MAVS();
 		}
 	}
 }

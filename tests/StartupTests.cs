@@ -54,5 +54,43 @@ namespace Excel2FLD.Tests
 			Ui.Choose(b);
 			Ui.Main(form => Assert.Equal(b, Ui.Get<TextBox>(form, "Excelfile_tBox").Text));
 		}
+
+		[Fact]
+		public void J1_start_up_needs_Excel_and_the_viewer_install_key()
+		{
+			// Without Excel's automation assembly: NEED_EXCEL, in a domain whose folder lacks it.
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(folder);
+			foreach (string file in System.IO.Directory.GetFiles(Ui.Bin))
+			{
+				if (!file.Contains("Interop.Excel")) { System.IO.File.Copy(file, System.IO.Path.Combine(folder, System.IO.Path.GetFileName(file))); }
+			}
+			System.AppDomain domain = System.AppDomain.CreateDomain("no Excel", null, new System.AppDomainSetup { ApplicationBase = folder });
+			domain.DoCallBack(StartWithoutExcel);
+			Assert.Equal(new[] { Resources.NEED_EXCEL_MES }, (string[])domain.GetData("messages"));
+			System.AppDomain.Unload(domain);
+
+			// Without the install key: ERROR_INSTALL_FOLDER_NOT_FOUND, and no main window.
+			bool opened = false;
+			Ui.Answer(DialogResult.OK);
+			System.IO.Directory.Move(Ui.Key, Ui.Key + ".off");
+			try
+			{
+				Ui.Main(form => opened = true, Ui.File("a.csv", "1,2", "3,4"));
+			}
+			finally
+			{
+				System.IO.Directory.Move(Ui.Key + ".off", Ui.Key);
+			}
+			Assert.False(opened);
+			Assert.Equal(new[] { Resources.ERROR_INSTALL_FOLDER_NOT_FOUND }, Ui.Messages);
+		}
+
+		static void StartWithoutExcel()
+		{
+			Ui.Answer(DialogResult.OK);
+			typeof(Program).GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+			System.AppDomain.CurrentDomain.SetData("messages", Ui.Messages.ToArray());
+		}
 	}
 }

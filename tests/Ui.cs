@@ -16,20 +16,21 @@ namespace Excel2FLD.Tests
 	static class Ui
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-		public static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Ui).Assembly.Location), "../../../.."));
+		public static readonly string Bin = Path.GetDirectoryName(new Uri(typeof(Ui).Assembly.CodeBase).LocalPath);
+		public static readonly string Root = Path.GetFullPath(Path.Combine(Bin, "../../../.."));
 		public static readonly List<string> Messages = new List<string>();
 		static readonly Queue<Func<Form, bool>> answers = new Queue<Func<Form, bool>>();
 		static Timer timer;
 		public static string Work;
+		public static readonly string Key = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine/software/dortelio systems/microavs/20.0");
 
 		/// <summary>
 		/// The viewer's install key that Program.Main looks for, in the registry folder of .ci/run.
 		/// </summary>
 		static Ui()
 		{
-			string key = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine/software/dortelio systems/microavs/20.0");
-			Directory.CreateDirectory(key);
-			System.IO.File.WriteAllText(Path.Combine(key, "values.xml"),
+			Directory.CreateDirectory(Key);
+			System.IO.File.WriteAllText(Path.Combine(Key, "values.xml"),
 				"<values><value name=\"DIR\" type=\"string\">" + Root + "/stubs/viewer</value></values>");
 		}
 
