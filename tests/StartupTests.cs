@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using Excel2FLD.Properties;
-using Microsoft.Office.Interop.Excel;
+using Excel = Microsoft.Office.Interop.Excel;
 using Xunit;
 
 namespace Excel2FLD.Tests
@@ -13,8 +13,8 @@ namespace Excel2FLD.Tests
 			string csv = Ui.File("a.csv", ",,", ",1,2", ",3,4", ",5,6");
 			Ui.Main(form =>
 			{
-				Microsoft.Office.Interop.Excel.Application excel = Ui.Get<Microsoft.Office.Interop.Excel.Application>(form, "ExcelApp");
-				Range selection = excel.Selection;
+				Excel.Application excel = Ui.Get<Excel.Application>(form, "ExcelApp");
+				Excel.Range selection = excel.Selection;
 				Assert.Equal(new[] { 2, 2, 3, 2 }, new[] { selection.Row, selection.Column, selection.Rows.Count, selection.Columns.Count });
 				Assert.Equal(csv, Ui.Get<TextBox>(form, "Excelfile_tBox").Text);
 				Assert.True(Ui.Get<Button>(form, "RangeImport_btn").Enabled);
@@ -91,6 +91,56 @@ namespace Excel2FLD.Tests
 			Ui.Answer(DialogResult.OK);
 			typeof(Program).GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { new string[0] });
 			System.AppDomain.CurrentDomain.SetData("messages", Ui.Messages.ToArray());
+		}
+
+		[Fact]
+		public void J15_closing_asks_first_saves_the_settings_and_quits_Excel()
+		{
+			string csv = Ui.File("a.csv", "1,2", "3,4", "5,6", "7,8");
+			Excel.Application excel = null;
+			Ui.Main(form =>
+			{
+				excel = Ui.Get<Excel.Application>(form, "ExcelApp");
+				Ui.Get<RadioButton>(form, "grid2D_rBtn").Checked = true;
+				Ui.Get<NumericUpDown>(form, "list_grid_J_num").Value = 7;
+				Ui.Answer(DialogResult.Cancel);
+				Ui.Click(form, "Close_btn");
+				Application.DoEvents();
+				Assert.True(form.Visible);
+				Ui.Answer(DialogResult.OK);
+				Ui.Click(form, "Close_btn");
+			}, csv);
+			Assert.Equal(new[] { Resources.Exit_MES, Resources.Exit_MES }, Ui.Messages);
+			Assert.Empty(excel.Workbooks);
+
+			Settings.Default.Reload();
+			Ui.Main(form =>
+			{
+				Assert.True(Ui.Get<RadioButton>(form, "grid2D_rBtn").Checked);
+				Assert.Equal(2, Ui.Get<int>(form, "ndim"));
+				Assert.Equal(7, Ui.Get<NumericUpDown>(form, "list_grid_J_num").Value);
+				Ui.Get<RadioButton>(form, "scat_rBtn").Checked = true;
+			}, csv);
+		}
+
+		[Fact]
+		public void J16_the_workbook_cannot_be_closed_from_Excels_window()
+		{
+			string a = Ui.File("a.csv", "1,2", "3,4");
+			string b = Ui.File("b.csv", "5,6", "7,8");
+			Ui.Main(form =>
+			{
+				Excel.Application excel = Ui.Get<Excel.Application>(form, "ExcelApp");
+				Ui.Answer(DialogResult.OK);
+				System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<Form>(Application.OpenForms), f => f.Text.StartsWith("Excel")).Close();
+				Assert.Equal(new[] { Resources.NO_CLOSE_EXCEL_MES }, Ui.Messages);
+				Assert.Single(excel.Workbooks);
+
+				// The tool's own close of the workbook, when it opens another, is not refused.
+				Ui.Call(form, "Read_Excelfile", b);
+				Assert.Single(Ui.Messages);
+				Assert.Equal(b, excel.Workbooks[0].FullName);
+			}, a);
 		}
 	}
 }
