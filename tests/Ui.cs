@@ -166,5 +166,33 @@ namespace Excel2FLD.Tests
 		{
 			Get<Button>(owner, button).PerformClick();
 		}
+
+		/// <summary>
+		/// Imports the selection and exports it; gives the lines of the field file written.
+		/// </summary>
+		public static string[] Export(ExcelFile2MAVS form)
+		{
+			Click(form, "SendMAVS_btn");
+			return System.IO.File.ReadAllLines(Output(form, Get<TextBox>(form, "Save_Fname_tBox").Text));
+		}
+
+		public static string Output(ExcelFile2MAVS form, string name)
+		{
+			return Get<TextBox>(form, "SaveDir_tBox").Text + "/" + name;
+		}
+
+		/// <summary>
+		/// The command line of the viewer that the tool started last.
+		/// </summary>
+		public static string Viewer()
+		{
+			string line = "";
+			for (int i = 0; i < 50 && !line.Contains("MicroAVS.exe"); i++)
+			{
+				System.Threading.Thread.Sleep(100);
+				line = System.IO.File.ReadAllText("/proc/" + Params.MAVSprocess_id + "/cmdline").Replace('\0', ' ');
+			}
+			return line;
+		}
 	}
 }
