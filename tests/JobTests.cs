@@ -140,5 +140,87 @@ namespace Excel2FLD.Tests
 				Assert.Equal(Resources.ERR_DOUBLE_COORD + Environment.NewLine + Resources.WRONG_NODE_NUM, Ui.Messages[1]);
 			}, Ui.File("list.csv", "0,0,1.5,1", "1,0,2.5,2", "2,0,2.5,3", "0,1,4.5,4", "1,1,3.5,9", "2,1,0.5,6"));
 		}
+
+		[Fact]
+		public void J12_output_goes_to_the_chosen_folder_and_name()
+		{
+			string folder = Path.Combine(Path.GetDirectoryName(Ui.File("a.csv", "1,2", "3,4")), "out");
+			Directory.CreateDirectory(folder);
+			Ui.Main(form =>
+			{
+				Ui.Click(form, "RangeImport_btn");
+				Assert.Equal(Params.default_saveDir, Ui.Get<TextBox>(form, "SaveDir_tBox").Text);
+				Ui.Export(form);
+				Assert.Matches(@"^MArXL_\d{12}\.fld$", Ui.Get<TextBox>(form, "Save_Fname_tBox").Text);
+
+				Ui.Get<CheckBox>(form, "SaveDir_cBox").Checked = true;
+				Ui.Choose(folder);
+				Ui.Click(form, "SaveDir_btn");
+				Assert.Equal(folder, Settings.Default.Save_Dir);
+				Ui.Get<CheckBox>(form, "Save_Fname_cBox").Checked = true;
+				foreach (string name in new[] { "out.fld", "out_001.fld", "out_002.fld" })
+				{
+					Ui.Get<TextBox>(form, "Save_Fname_tBox").Text = "out";
+					Ui.Export(form);
+					Assert.Equal(name, Ui.Get<TextBox>(form, "Save_Fname_tBox").Text);
+				}
+				Ui.Get<CheckBox>(form, "FileOverwrite_cBox").Checked = true;
+				Ui.Get<TextBox>(form, "Save_Fname_tBox").Text = "out.txt";
+				Ui.Export(form);
+				Assert.Equal(new[] { "out.fld", "out_001.fld", "out_002.fld" }, Directory.GetFiles(folder, "*.fld").Select(Path.GetFileName).OrderBy(n => n));
+
+				Ui.Get<TextBox>(form, "Save_Fname_tBox").Text = "";
+				Ui.Answer(DialogResult.OK);
+				Ui.Click(form, "SendMAVS_btn");
+				Assert.Equal(new[] { Resources.NO_SAVENAME_MES }, Ui.Messages);
+			}, Path.Combine(Ui.Work, "a.csv"));
+
+			// The chosen folder is kept for the next start.
+			Settings.Default.Reload();
+			Ui.Main(form =>
+			{
+				Ui.Get<CheckBox>(form, "SaveDir_cBox").Checked = true;
+				Assert.Equal(folder, Ui.Get<TextBox>(form, "SaveDir_tBox").Text);
+			}, Path.Combine(Ui.Work, "a.csv"));
+		}
+
+		[Fact]
+		public void J13_the_viewer_starts_on_the_field_file_and_the_one_before_ends()
+		{
+			string csv = Ui.File("a.csv", "1,2", "3,4");
+			Ui.Main(form =>
+			{
+				Ui.Click(form, "RangeImport_btn");
+				Ui.Export(form);
+				System.Diagnostics.Process first = System.Diagnostics.Process.GetProcessById(Params.MAVSprocess_id);
+				Assert.Contains("MicroAVS.exe " + Ui.Get<TextBox>(form, "SaveDir_tBox").Text + "\\" + Ui.Get<TextBox>(form, "Save_Fname_tBox").Text, Ui.Viewer());
+				Ui.Export(form);
+				Assert.True(first.WaitForExit(5000));
+				Assert.EndsWith(" -server socket.dat ", Ui.Viewer());
+			}, csv, "-server");
+		}
+
+		[Fact]
+		public void J14_help_starts_the_help_viewer_on_the_chapter()
+		{
+			string topic = Ui.File("topic");
+			string viewer = Ui.File("hh.exe", "#!/bin/sh", "echo \"$1\" > " + topic);
+			System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
+			string path = Environment.GetEnvironmentVariable("PATH");
+			Environment.SetEnvironmentVariable("PATH", Ui.Work + ":" + path);
+			try
+			{
+				Ui.Main(form =>
+				{
+					Ui.Click(form, "qHelp_btn");
+					for (int i = 0; i < 50 && File.ReadAllText(topic) == ""; i++) { System.Threading.Thread.Sleep(100); }
+				}, Ui.File("a.csv", "1,2", "3,4"));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
+			}
+			Assert.Equal(Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "MAVShelp.chm::/c15_excel2fld.htm"), File.ReadAllText(topic).Trim());
+		}
 	}
 }

@@ -29,6 +29,7 @@ namespace Excel2FLD.Tests
 		/// </summary>
 		static Ui()
 		{
+			if (Directory.Exists(Key)) { return; }
 			Directory.CreateDirectory(Key);
 			System.IO.File.WriteAllText(Path.Combine(Key, "values.xml"),
 				"<values><value name=\"DIR\" type=\"string\">" + Root + "/stubs/viewer</value></values>");
