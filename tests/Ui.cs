@@ -21,6 +21,7 @@ namespace Excel2FLD.Tests
 		public static readonly List<string> Messages = new List<string>();
 		static readonly Queue<Func<Form, bool>> answers = new Queue<Func<Form, bool>>();
 		static Timer timer;
+		static Exception failure;
 		public static string Work;
 		public static readonly string Key = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine/software/dortelio systems/microavs/20.0");
 
@@ -53,7 +54,7 @@ namespace Excel2FLD.Tests
 		{
 			typeof(Params).TypeInitializer.Invoke(null, null);
 			Messages.Clear();
-			Exception failure = null;
+			failure = null;
 			Timer start = new Timer();
 			start.Interval = 100;
 			start.Tick += delegate
@@ -64,7 +65,7 @@ namespace Excel2FLD.Tests
 				form.BeginInvoke((MethodInvoker)delegate
 				{
 					try { steps(form); }
-					catch (Exception e) { failure = e; }
+					catch (Exception e) { failure = failure ?? e; }
 					answers.Clear();
 					if (!form.IsDisposed) { form.Close(); }
 				});
@@ -84,7 +85,11 @@ namespace Excel2FLD.Tests
 			When(form =>
 			{
 				if (!match(form)) { return false; }
-				form.BeginInvoke(act, form);
+				form.BeginInvoke((MethodInvoker)delegate
+				{
+					try { act(form); }
+					catch (Exception e) { failure = failure ?? e; form.Close(); }
+				});
 				return true;
 			});
 		}
