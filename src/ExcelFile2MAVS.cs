@@ -2054,8 +2054,9 @@ namespace Excel2FLD
             {
                 DataGridView dgv = (DataGridView)sender;
 
-                // Skips the new-row placeholder and cells the user did not change.
-                if (e.RowIndex == dgv.NewRowIndex || !dgv.IsCurrentCellDirty)
+                // Skips the new-row placeholder and cells the user did not change. Mono's
+                // DataGridView never reports a dirty cell, so there a cell being edited counts.
+                if (e.RowIndex == dgv.NewRowIndex || !(dgv.IsCurrentCellDirty || dgv.IsCurrentCellInEditMode))
                 {
                     return;
                 }
