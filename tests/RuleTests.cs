@@ -95,8 +95,11 @@ namespace Excel2FLD.Tests
 				Ui.Click(form, "RangeImport_btn");
 				Ui.Get<TabControl>(form, "Format_Tab").SelectedIndex = 0;
 				Ui.Get<NumericUpDown>(form, "GridRow_num").Value = 2;
-				string[] fld = Ui.Export(form);
-				string name = Path.GetFileNameWithoutExtension(Ui.Get<TextBox>(form, "Save_Fname_tBox").Text);
+				Ui.Get<CheckBox>(form, "Save_Fname_cBox").Checked = true;
+				Ui.Get<CheckBox>(form, "FileOverwrite_cBox").Checked = true;
+				Ui.Get<TextBox>(form, "Save_Fname_tBox").Text = "digits";
+				Ui.Export(form);
+				string name = "digits";
 				Assert.Equal(Enumerable.Range(0, 10).Select(i => "val" + i.ToString("00") + ".dat"), Directory.GetFiles(Ui.Output(form, name)).Select(Path.GetFileName).OrderBy(n => n));
 				Assert.Equal(new[] { "  20   0", "  19   0" }, File.ReadAllLines(Ui.Output(form, name + "/val09.dat")));
 			}, Ui.File("twenty.csv", Enumerable.Range(1, 20).Select(i => i + ",0").ToArray()));
