@@ -84,7 +84,7 @@ namespace Microsoft.Office.Interop.Excel
 		}
 
 		/// <summary>
-		/// Builds the window for the active workbook anew: one tab per sheet.
+		/// Shows the window of the active workbook, one tab per sheet, built anew for another workbook.
 		/// </summary>
 		internal void Show()
 		{
@@ -109,6 +109,12 @@ namespace Microsoft.Office.Interop.Excel
 				window.FormClosing += Window_FormClosing;
 			}
 			window.Text = "Excel (stand-in) - " + Path.GetFileName(wb.FullName);
+			if (tabs.Tag == wb)
+			{
+				window.Show();
+				return;
+			}
+			tabs.Tag = wb;
 			tabs.TabPages.Clear();
 			foreach (Worksheet sheet in wb.sheets)
 			{

@@ -155,6 +155,7 @@ namespace Microsoft.Office.Interop.Excel
 		{
 			if (grid == null || !grid.IsHandleCreated) { return; }
 			selecting = true;
+			if (active_row <= grid.RowCount && active_col <= grid.ColumnCount) { grid.CurrentCell = grid[active_col - 1, active_row - 1]; }
 			grid.ClearSelection();
 			for (int r = sel_row - 1; r < Math.Min(sel_row - 1 + sel_rows, grid.RowCount); r++)
 			{
