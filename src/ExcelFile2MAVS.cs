@@ -404,7 +404,14 @@ namespace Excel2FLD
             {
                 // Null means the combo was never changed. The column's NullValue shows it as type
                 // 0, and it is counted the same way here.
-                valType = ((Col_List_Grid.Rows[i].Cells[0].Value == null) ? 0 : (int)Col_List_Grid.Rows[i].Cells[0].Value);
+                object type_val = Col_List_Grid.Rows[i].Cells[0].Value;
+                // Mono's combo cell keeps the text it shows rather than the value member, so that
+                // text is looked up in ValueType.
+                foreach (DataRow type_row in ValueType.Rows)
+                {
+                    if (type_row["Display"].Equals(type_val)) { type_val = type_row["value"]; }
+                }
+                valType = ((type_val == null) ? 0 : (int)type_val);
                 switch (valType)
                 {
                     case 0:// その他

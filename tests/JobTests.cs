@@ -109,7 +109,7 @@ namespace Excel2FLD.Tests
 				Ui.Get<RadioButton>(form, "scat_rBtn").Checked = true;
 				DataGridView columns = Ui.Get<DataGridView>(form, "Col_List_Grid");
 				columns.Rows[0].Cells[0].Value = 1;
-				columns.Rows[1].Cells[0].Value = 2;
+				columns.Rows[1].Cells[0].Value = Resources.ValueType2;
 				columns.Rows[3].Cells[0].Value = 4;
 				columns.Rows[2].Cells[1].Value = "T";
 				string[] fld = Ui.Export(form);
