@@ -10,5 +10,10 @@ fi
 dotnet build Excel2FLD.slnx -nologo -v q
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 tmp=$(mktemp -d)
+set +e
 HOME=$tmp MONO_IOMAP=all MONO_REGISTRY_PATH=$tmp/registry timeout 1800 xvfb-run -a -s "-screen 0 1280x1024x24" \
-  mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll
+  mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll -xml "$tmp/results.xml"
+rc=$?
+count() { grep -o " $1=\"[0-9]*\"" "$tmp/results.xml" | head -1 | tr -dc 0-9; }
+[ -f "$tmp/results.xml" ] && echo "Tests: $(count passed) passed, $(count failed) failed"
+exit $rc
