@@ -49,6 +49,15 @@ namespace Excel2FLD.Tests
 				Assert.Equal(a, Ui.Get<TextBox>(form, "Excelfile_tBox").Text);
 			});
 
+			// A folder of csv files: the same, with every file of the folder.
+			string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Ui.Work, "csv")).FullName;
+			System.IO.File.Copy(a, System.IO.Path.Combine(folder, "a.csv"));
+			System.IO.File.Copy(b, System.IO.Path.Combine(folder, "b.csv"));
+			Ui.When(f => f is Start, f => { Ui.Get<RadioButton>(f, "csv_rBtn").Checked = true; Ui.Click(f, "Floder_btn"); });
+			Ui.Choose(folder);
+			Ui.When(f => f is FileList, f => Ui.Click(f, "Close_btn"));
+			Ui.Main(form => Assert.Equal(new[] { "a.csv", "b.csv" }, System.Linq.Enumerable.Select(Params.excel_filenames, System.IO.Path.GetFileName)));
+
 			// One file: opened.
 			Ui.When(f => f is Start, f => Ui.Click(f, "oneFile_btn"));
 			Ui.Choose(b);

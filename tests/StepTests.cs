@@ -32,12 +32,17 @@ namespace Excel2FLD.Tests
 				Assert.Equal(books[1], Ui.Get<TextBox>(form, "Excelfile_tBox").Text);
 				Ui.Click(form, "RangeImport_btn");
 				Ui.Get<TabControl>(form, "Format_Tab").SelectedIndex = 0;
+				Ui.Get<CheckBox>(form, "UseComment_cBox").Checked = true;
+				Ui.Get<Microsoft.Office.Interop.Excel.Application>(form, "ExcelApp").ActiveSheet.Cells[1, 1].Select();
+				Ui.Click(form, "Comment_def_btn");
 				string[] fld = Ui.Export(form);
 				string name = Path.GetFileNameWithoutExtension(Ui.Get<TextBox>(form, "Save_Fname_tBox").Text);
 				Assert.Contains("nstep = 3", fld);
+				Assert.Equal(new[] { "time value = \"1\"", "time value = \"11\"", "time value = \"21\"" }, fld.Where(l => l.StartsWith("time")));
+				Ui.Get<CheckBox>(form, "UseComment_cBox").Checked = false;
 				Assert.Equal(new[] { "variable 1  file=" + name + "\\val0.dat filetype=ascii", "EOT",
 					"variable 1  file=" + name + "\\val1.dat filetype=ascii", "EOT",
-					"variable 1  file=" + name + "\\val2.dat filetype=ascii", "EOT" }, fld.Skip(fld.Length - 6));
+					"variable 1  file=" + name + "\\val2.dat filetype=ascii", "EOT" }, fld.Where(l => !l.StartsWith("time")).Skip(fld.Length - 9));
 				for (int step = 0; step < 3; step++)
 				{
 					Assert.Equal(new[] { 5, 6, 3, 4, 1, 2 }.Select(v => (v + 10 * step).ToString()), Numbers(Ui.Output(form, name + "/val" + step + ".dat")));
