@@ -174,7 +174,7 @@ namespace Excel2FLD.Tests
 		}
 
 		/// <summary>
-		/// Imports the selection and exports it; gives the lines of the field file written.
+		/// Exports what was imported; gives the lines of the field file written.
 		/// </summary>
 		public static string[] Export(ExcelFile2MAVS form)
 		{
