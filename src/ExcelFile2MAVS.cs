@@ -1143,6 +1143,7 @@ namespace Excel2FLD
                         Excel2FLD.Properties.Resources.NO_SAVENAME_TITLE,
                         MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Save_Fname_tBox.Focus();
+                    ExcelApp.Visible = true;
                     return;
                 }
                 else

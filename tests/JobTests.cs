@@ -173,6 +173,7 @@ namespace Excel2FLD.Tests
 				Ui.Answer(DialogResult.OK);
 				Ui.Click(form, "SendMAVS_btn");
 				Assert.Equal(new[] { Resources.NO_SAVENAME_MES }, Ui.Messages);
+				Assert.True(Ui.Get<Microsoft.Office.Interop.Excel.Application>(form, "ExcelApp").Visible);
 			}, Path.Combine(Ui.Work, "a.csv"));
 
 			// The chosen folder is kept for the next start.
