@@ -2163,11 +2163,11 @@ namespace Excel2FLD
             // Numeric cells become text. With the date option, values up to 1 are read as a
             // fraction of a day (0.25 gives 6:00:00) and larger ones as an OLE Automation date
             // with date and time, both in the current culture's format. Non-numeric input is cast
-            // straight to string.
+            // straight to string, and an empty cell gives an empty string.
             string output = string.Empty;
             if (!Information.IsNumeric(cell_obj))
             {
-                output = (string)cell_obj;
+                output = (string)cell_obj ?? string.Empty;
             }
             else
             {

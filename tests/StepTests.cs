@@ -135,6 +135,11 @@ namespace Excel2FLD.Tests
 				Ui.Get<NumericUpDown>(form, "GridRow_num").Value = 2;
 				string[] fld = Ui.Export(form);
 				Assert.Equal(new[] { "time value = \"t0\"", "time value = \"t-1\"", "time value = \"12.5\"" }, fld.Where(l => l.StartsWith("time")));
+
+				// An empty label cell gives an empty label.
+				Ui.Get<NumericUpDown>(form, "OneFileM_Comment_skip_num").Value = 2;
+				fld = Ui.Export(form);
+				Assert.Equal(new[] { "time value = \"t0\"", "time value = \"0.25\"", "time value = \"\"" }, fld.Where(l => l.StartsWith("time")));
 			}, Ui.File("labels.csv", "1,2,t0", "3,4,a*b", ",,0.25", "11,12,t-1", "13,14,", ",,", "21,22,12.5", "23,24,"));
 		}
 
