@@ -730,8 +730,9 @@ namespace Excel2FLD
         // 外部ランチャー起動 //
         private void Run_MicroAVS(string file_path)
         {
-            // Kills the viewer this tool started last. An ArgumentException, raised when that
-            // process is already gone, is ignored, and the stored id is cleared either way.
+            // Kills the viewer this tool started last. An ArgumentException or an
+            // InvalidOperationException, raised when that process is already gone or has exited,
+            // is ignored, and the stored id is cleared either way.
             if (Params.MAVS_run_flag == true)
             {
                 try
@@ -740,6 +741,7 @@ namespace Excel2FLD
                     prevProcess.Kill();
                 }
                 catch (ArgumentException) { }
+                catch (InvalidOperationException) { }
                 finally
                 {
                     Params.MAVS_run_flag = false;

@@ -198,6 +198,12 @@ namespace Excel2FLD.Tests
 				Ui.Export(form);
 				Assert.True(first.WaitForExit(5000));
 				Assert.EndsWith(" -server socket.dat ", Ui.Viewer());
+
+				// A viewer the user has closed is not in the way of the next.
+				System.Diagnostics.Process.GetProcessById(Params.MAVSprocess_id).Kill();
+				System.Threading.Thread.Sleep(500);
+				Ui.Export(form);
+				Assert.Contains("MicroAVS.exe", Ui.Viewer());
 			}, csv, "-server");
 		}
 
