@@ -1243,11 +1243,12 @@ namespace Excel2FLD
             }
 
             object cell_val;
-            // Step 0 must come from the first workbook in the list. When the range was chosen in
-            // another one, the first is opened with the same sheet and cell addresses. Otherwise
-            // the stored range is selected again on the stored sheet, so a later change of
-            // selection in Excel does not change what is exported.
-            if (multiExcel_flag == true && Params.selected_file_index != 0)
+            // Step 0 must come from the first workbook in the list. The one open may be another,
+            // the one the range was chosen in or the last of an earlier export, so the first is
+            // opened with the same sheet and cell addresses. Otherwise the stored range is
+            // selected again on the stored sheet, so a later change of selection in Excel does
+            // not change what is exported.
+            if (multiExcel_flag == true)
             {
                 Read_Excel_step(Params.excel_filenames[0]);
             }
@@ -1280,6 +1281,17 @@ namespace Excel2FLD
             {
                 foreach (object val in cells.Value2)
                 {
+                    // In multi-workbook mode the first workbook was opened again and may not be
+                    // the one imported, so a cell that is not a number stops the export as it
+                    // stops the import.
+                    if (Information.IsNumeric(val) == false)
+                    {
+                        ExcelApp.Visible = true;
+                        MessageBox.Show(Excel2FLD.Properties.Resources.NO_Numeric_MES,
+                            Excel2FLD.Properties.Resources.NO_Numeric_TITLE,
+                            MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
                     if (val.ToString().Length > cell_str_length_max) { cell_str_length_max = val.ToString().Length; }
                 }
             }
@@ -1473,6 +1485,19 @@ namespace Excel2FLD
                         cell_str_length_max = 0;
                         foreach (object val in cells.Value2)
                         {
+                            // A later workbook is checked here as the import checks the first.
+                            if (Information.IsNumeric(val) == false)
+                            {
+                                if (OneFileM_flag == true)
+                                {
+                                    continue;
+                                }
+                                ExcelApp.Visible = true;
+                                MessageBox.Show(Excel2FLD.Properties.Resources.NO_Numeric_MES,
+                                    Excel2FLD.Properties.Resources.NO_Numeric_TITLE,
+                                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                return;
+                            }
                             if (val.ToString().Length > cell_str_length_max) { cell_str_length_max = val.ToString().Length; }
                         }
                         str_format = "{0," + (cell_str_length_max + 2).ToString() + "}";

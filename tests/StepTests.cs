@@ -57,6 +57,32 @@ namespace Excel2FLD.Tests
 				name = Path.GetFileNameWithoutExtension(Ui.Get<TextBox>(form, "Save_Fname_tBox").Text);
 				Assert.Contains("coord 1  file=" + name + "\\val2.dat  filetype=ascii  skip=1  offset=0  stride=2", fld);
 				Assert.Equal(new[] { "Coord_X", "Coord_Y", "21", "22", "23", "24", "25", "26" }, Numbers(Ui.Output(form, name + "/val2.dat")));
+
+				// An empty cell in a later workbook, or in the first when the range was chosen in another, is refused as at import.
+				File.WriteAllLines(books[2], new[] { "21,22", ",24", "25,26" });
+				Ui.Answer(DialogResult.OK);
+				Ui.Click(form, "SendMAVS_btn");
+				File.WriteAllLines(books[0], new[] { "1,2", "3,", "5,6" });
+				Ui.Answer(DialogResult.OK);
+				Ui.Click(form, "SendMAVS_btn");
+				Assert.Equal(new[] { Resources.NO_Numeric_MES, Resources.NO_Numeric_MES }, Ui.Messages);
+				Assert.True(Ui.Get<Microsoft.Office.Interop.Excel.Application>(form, "ExcelApp").Visible);
+
+				// With the range chosen in the first workbook, a second export starts from it again, not from the last.
+				File.WriteAllLines(books[0], new[] { "1,2", "3,4", "5,6" });
+				File.WriteAllLines(books[2], new[] { "21,22", "23,24", "25,26" });
+				Ui.When(f => f is FileList, list =>
+				{
+					Ui.Get<ListView>(list, "listView").Items[0].Selected = true;
+					Ui.Click(list, "Close_btn");
+				});
+				Ui.Click(form, "Open_FileList_btn");
+				Ui.Click(form, "RangeImport_btn");
+				Ui.Get<TabControl>(form, "Format_Tab").SelectedIndex = 0;
+				Ui.Export(form);
+				Ui.Export(form);
+				name = Path.GetFileNameWithoutExtension(Ui.Get<TextBox>(form, "Save_Fname_tBox").Text);
+				Assert.Equal(new[] { "5", "6", "3", "4", "1", "2" }, Numbers(Ui.Output(form, name + "/val0.dat")));
 			}, books[0]);
 		}
 
