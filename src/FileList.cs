@@ -171,11 +171,8 @@ namespace Excel2FLD
 					Warning_label.Visible = true;
 					Close_btn.Enabled = false;
 				}
-				else
-				{
-					Params.file_num = listView.Items.Count;
-					Num_label.Text = Params.file_num.ToString();
-				}
+				Params.file_num = listView.Items.Count;
+				Num_label.Text = Params.file_num.ToString();
 
 				del_flag = false;
 			}
