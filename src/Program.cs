@@ -93,14 +93,14 @@ Resources.NEED_EXCEL_TITLE,
 				//MicroAVSのインスト－ルフォルダのパスを取得する
 				Params.MAVS_location = (String)regKey.GetValue("DIR");
 
+				//レジストリキーを閉じる
+				regKey.Close();
+
 				//MAVSのインスト－ルフォルダのパスが設定されてない場合と、パスがおかしい場合
 				if (Params.MAVS_location == null)
 				{
 					throw new System.NullReferenceException();
 				}
-
-				//レジストリキーを閉じる
-				regKey.Close();
 
 				//MAVS本体のパスを生成
 				Params.mavsexe_path = Params.MAVS_location + @"\BIN\MicroAVS.exe";
