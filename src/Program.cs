@@ -73,8 +73,8 @@ Resources.NEED_EXCEL_TITLE,
 			}
 
 
-			// A NullReferenceException thrown anywhere in this block, including from the forms run
-			// by Application.Run, also ends in the install-folder message.
+			// A NullReferenceException ends in the install-folder message only while the viewer's
+			// path is not yet found; one thrown later, by the forms, is not hidden behind it.
 			try
 			{
 				//管理キーが本当にあるかどうか判定する
@@ -179,7 +179,7 @@ Resources.NEED_EXCEL_TITLE,
 				Application.Run(CreateMainForm());
 			}
 			//インストールフォルダが見つからない場合は終了する
-			catch(NullReferenceException)
+			catch(NullReferenceException) when (Params.mavsexe_path == String.Empty)
 			{
 				//システムメッセージボックスを使用するのに変わる
 				MessageBox.Show(
