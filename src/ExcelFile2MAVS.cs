@@ -727,6 +727,24 @@ namespace Excel2FLD
             return System.Text.RegularExpressions.Regex.IsMatch(input_text, @"^[-a-zA-Z_0-9. :/]+$");
         }
 
+        /// <summary>
+        /// 出力するセルが数値かチェックし、数値でなければ警告してExcelを表示に戻す
+        /// </summary>
+        /// <param name="cell_val">セルの値</param>
+        /// <returns>数値ならTrueを返す</returns>
+        private bool Numeric_cheacker(object cell_val)
+        {
+            if (Information.IsNumeric(cell_val))
+            {
+                return true;
+            }
+            ExcelApp.Visible = true;
+            MessageBox.Show(Excel2FLD.Properties.Resources.NO_Numeric_MES,
+                Excel2FLD.Properties.Resources.NO_Numeric_TITLE,
+                MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            return false;
+        }
+
         // 外部ランチャー起動 //
         private void Run_MicroAVS(string file_path)
         {
@@ -1284,14 +1302,7 @@ namespace Excel2FLD
                     // In multi-workbook mode the first workbook was opened again and may not be
                     // the one imported, so a cell that is not a number stops the export as it
                     // stops the import.
-                    if (Information.IsNumeric(val) == false)
-                    {
-                        ExcelApp.Visible = true;
-                        MessageBox.Show(Excel2FLD.Properties.Resources.NO_Numeric_MES,
-                            Excel2FLD.Properties.Resources.NO_Numeric_TITLE,
-                            MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        return;
-                    }
+                    if (Numeric_cheacker(val) == false) { return; }
                     if (val.ToString().Length > cell_str_length_max) { cell_str_length_max = val.ToString().Length; }
                 }
             }
@@ -1410,6 +1421,9 @@ namespace Excel2FLD
                                     j2 += step_skip_index;
                                 }
                                 cell_val = ImportExcelData[j2, i2];
+                                // In one-file multi-step mode the import passes over cells that
+                                // are not numbers, so one inside a step stops the export here.
+                                if (Numeric_cheacker(cell_val) == false) { return; }
                                 string val = cell_val.ToString();
 
                                 val_w.Write(String.Format(str_format, val));
@@ -1454,6 +1468,9 @@ namespace Excel2FLD
                                     j2 += step_skip_index;
                                 }
                                 cell_val = ImportExcelData[j2, i2];
+                                // In one-file multi-step mode the import passes over cells that
+                                // are not numbers, so one inside a step stops the export here.
+                                if (Numeric_cheacker(cell_val) == false) { return; }
                                 string val = cell_val.ToString();
 
                                 val_w.Write(String.Format(str_format, val));
@@ -1486,18 +1503,8 @@ namespace Excel2FLD
                         foreach (object val in cells.Value2)
                         {
                             // A later workbook is checked here as the import checks the first.
-                            if (Information.IsNumeric(val) == false)
-                            {
-                                if (OneFileM_flag == true)
-                                {
-                                    continue;
-                                }
-                                ExcelApp.Visible = true;
-                                MessageBox.Show(Excel2FLD.Properties.Resources.NO_Numeric_MES,
-                                    Excel2FLD.Properties.Resources.NO_Numeric_TITLE,
-                                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                                return;
-                            }
+                            if (Information.IsNumeric(val) == false && OneFileM_flag == true) { continue; }
+                            if (Numeric_cheacker(val) == false) { return; }
                             if (val.ToString().Length > cell_str_length_max) { cell_str_length_max = val.ToString().Length; }
                         }
                         str_format = "{0," + (cell_str_length_max + 2).ToString() + "}";

@@ -119,6 +119,15 @@ namespace Excel2FLD.Tests
 				Ui.Export(form);
 				name = Path.GetFileNameWithoutExtension(Ui.Get<TextBox>(form, "Save_Fname_tBox").Text);
 				Assert.Equal(new[] { "Coord_X", "Coord_Y", "21", "22", "23", "24" }, Numbers(Ui.Output(form, name + "/val2.dat")));
+
+				// An empty cell inside a step is refused.
+				Ui.Call(form, "Read_Excelfile", Ui.File("hole.csv", "1,2", "3,4", "gap,", "11,12", "13,", "gap,", "21,22", "23,24"));
+				Ui.Click(form, "RangeImport_btn");
+				Ui.Get<TabControl>(form, "Format_Tab").SelectedIndex = 0;
+				rows.Value = 2;
+				Ui.Answer(DialogResult.OK);
+				Ui.Click(form, "SendMAVS_btn");
+				Assert.Equal(new[] { Resources.WRONG_NODE_NUM, Resources.NO_Numeric_MES }, Ui.Messages);
 			}, Ui.File("steps.csv", "1,2", "3,4", "gap,", "11,12", "13,14", "gap,", "21,22", "23,24"));
 		}
 
