@@ -210,7 +210,7 @@ namespace Excel2FLD
             MessageBox.Show(Excel2FLD.Properties.Resources.NO_CLOSE_EXCEL_MES,
                 Excel2FLD.Properties.Resources.NO_CLOSE_EXCEL_TITLE,
                 MessageBoxButtons.OK, MessageBoxIcon.Warning,
-                MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly); ;
+                MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
             Cancel = true;
             System.Runtime.InteropServices.Marshal.ReleaseComObject(Wb);
         }
@@ -582,11 +582,11 @@ namespace Excel2FLD
             // 20 rows give X from 0 to 10 and Y from 0 to 20.
             if (OutCoord_check.Checked == false)
             {
-                coord_max[0] = (float)Params.Col_num;
-                coord_max[1] = (float)Params.Row_num;
-                Xmin_text.Text = (0).ToString();
+                coord_max[0] = Params.Col_num;
+                coord_max[1] = Params.Row_num;
+                Xmin_text.Text = "0";
                 Xmax_text.Text = coord_max[0].ToString();
-                Ymin_text.Text = (0).ToString();
+                Ymin_text.Text = "0";
                 Ymax_text.Text = coord_max[1].ToString();
             }
         }
@@ -1027,7 +1027,7 @@ namespace Excel2FLD
 
             if (wb == null) { return; }
             // アクティブワークシートのインデックス番号を取得
-            Params.sheet_index = (int)ExcelApp.ActiveSheet.Index;
+            Params.sheet_index = ExcelApp.ActiveSheet.Index;
             // ループ用ワーク     
             cells = ExcelApp.Selection;
             // At least 2 rows are required. This also keeps Value2 an object[,], since a single
@@ -1100,7 +1100,6 @@ namespace Excel2FLD
 
         private void Col_List_Grid_CellEnter(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView dgv = (DataGridView)sender;
             // Sends F4 so that entering a cell opens its editor and the type list drops down
             // without an extra click.
             SendKeys.Send("{F4}");
@@ -1195,8 +1194,7 @@ namespace Excel2FLD
             }
             else
             {
-                DateTime dt = new DateTime();
-                dt = DateTime.Now;
+                DateTime dt = DateTime.Now;
 
                 // The name is stamped to the minute, so a second export within the same minute
                 // overwrites the first.
@@ -1379,8 +1377,7 @@ namespace Excel2FLD
 
                     Range comment_range = ws.Range[comment_cell, comment_cell];
                     comment_range.Select();
-                    object cell_tmp = comment_range.Value2;
-                    time_comments[step] = Cell_to_String(cell_tmp);
+                    time_comments[step] = Cell_to_String(comment_range.Value2);
                     // A label with characters outside the allowed set becomes empty, so the field
                     // file gets time value = "".
                     if (StrComp_09AZ_forTimeValue(time_comments[step]) == false)

@@ -87,9 +87,8 @@ namespace Excel2FLD
 				// The target position is read before Remove, since the item has no index once it
 				// is out of the list.
 				int pos = item.Index - 1;
-				ListViewItem item_tmp = item;
 				item.Remove();
-				listView.Items.Insert(pos, item_tmp);
+				listView.Items.Insert(pos, item);
 			}
 		}
 
@@ -116,9 +115,8 @@ namespace Excel2FLD
 					return;
 
 				int pos = item.Index + 1;
-				ListViewItem item_tmp = item;
 				item.Remove();
-				listView.Items.Insert(pos, item_tmp);
+				listView.Items.Insert(pos, item);
 			}
 		}
 
