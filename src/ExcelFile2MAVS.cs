@@ -1406,18 +1406,18 @@ namespace Excel2FLD
                         {
                             for (int j = 0; j < Params.Col_num; j++)
                             {
-                                int i2 = j + 1;
+                                int col_no = j + 1;
                                 // The grid tab writes the block bottom-up. When i is 0 it reads
                                 // array row time_index, the last row of the step, so the first
                                 // line of the file is the bottom sheet row. With time_index 3 the
                                 // rows come out as 3, 2, 1. Value2 arrays are 1-based, which is
                                 // why the column index is j + 1.
-                                int j2 = time_index- i;
+                                int row_no = time_index- i;
                                 if (OneFileM_flag == true)
                                 {
-                                    j2 += step_skip_index;
+                                    row_no += step_skip_index;
                                 }
-                                cell_val = ImportExcelData[j2, i2];
+                                cell_val = ImportExcelData[row_no, col_no];
                                 // In one-file multi-step mode the import passes over cells that
                                 // are not numbers, so one inside a step stops the export here.
                                 if (Numeric_cheacker(cell_val) == false) { return; }
@@ -1456,15 +1456,15 @@ namespace Excel2FLD
                         {
                             for (int j = 0; j < Params.Col_num; j++)
                             {
-                                int i2 = j + 1;
+                                int col_no = j + 1;
                                 // The list tab keeps sheet order from top to bottom, unlike the
                                 // grid tab.
-                                int j2 = i + 1;
+                                int row_no = i + 1;
                                 if (OneFileM_flag == true)
                                 {
-                                    j2 += step_skip_index;
+                                    row_no += step_skip_index;
                                 }
-                                cell_val = ImportExcelData[j2, i2];
+                                cell_val = ImportExcelData[row_no, col_no];
                                 // In one-file multi-step mode the import passes over cells that
                                 // are not numbers, so one inside a step stops the export here.
                                 if (Numeric_cheacker(cell_val) == false) { return; }
@@ -2116,10 +2116,10 @@ namespace Excel2FLD
 
         private void qHelp_btn_Click(object sender, EventArgs e)
         {
-            string koko = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string sonota = System.IO.Path.Combine(koko, HelpFile_path);
+            string exe_dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+            string help_path = System.IO.Path.Combine(exe_dir, HelpFile_path);
 
-            Process.Start("hh.exe", sonota);
+            Process.Start("hh.exe", help_path);
         }
 
         private void MultiExcel_cBox_CheckedChanged(object sender, EventArgs e)
