@@ -11,7 +11,7 @@ namespace Excel2FLD.Tests
 	public class JobTests
 	{
 		[Fact]
-		public void J2_Japanese_by_default_English_with_the_en_argument()
+		public void Japanese_by_default_English_with_the_en_argument()
 		{
 			string ja = Resources.ResourceManager.GetString("Exit_MES", new CultureInfo("ja"));
 			string en = Resources.ResourceManager.GetString("Exit_MES", new CultureInfo("en"));
@@ -36,7 +36,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J5_Browse_or_a_dropped_file_opens_the_workbook()
+		public void Browse_or_a_dropped_file_opens_the_workbook()
 		{
 			string a = Ui.File("a.csv", "1,2", "3,4");
 			string b = Ui.File("b.csv", "5,6", "7,8");
@@ -55,7 +55,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J6_import_counts_the_range_and_refuses_text()
+		public void Import_counts_the_range_and_refuses_text()
 		{
 			string tall = Ui.File("tall.csv", "1,2", "3,4", "5,6", "7,8");
 			Ui.Main(form =>
@@ -77,7 +77,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J7_grid_export_writes_a_2D_uniform_field_bottom_up()
+		public void Grid_export_writes_a_2D_uniform_field_bottom_up()
 		{
 			Ui.Main(form =>
 			{
@@ -100,7 +100,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J8_list_export_writes_scattered_points_and_structured_grids()
+		public void List_export_writes_scattered_points_and_structured_grids()
 		{
 			Ui.Main(form =>
 			{
@@ -142,7 +142,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J12_output_goes_to_the_chosen_folder_and_name()
+		public void Output_goes_to_the_chosen_folder_and_name()
 		{
 			string folder = Path.Combine(Path.GetDirectoryName(Ui.File("a.csv", "1,2", "3,4")), "out");
 			Directory.CreateDirectory(folder);
@@ -186,7 +186,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J13_the_viewer_starts_on_the_field_file_and_the_one_before_ends()
+		public void The_viewer_starts_on_the_field_file_and_the_one_before_ends()
 		{
 			string csv = Ui.File("a.csv", "1,2", "3,4");
 			Ui.Main(form =>
@@ -208,7 +208,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J14_help_starts_the_help_viewer_on_the_chapter()
+		public void Help_starts_the_help_viewer_on_the_chapter()
 		{
 			string topic = Ui.File("topic");
 			string viewer = Ui.File("hh.exe", "#!/bin/sh", "echo \"$1\" > " + topic);

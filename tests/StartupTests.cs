@@ -8,7 +8,7 @@ namespace Excel2FLD.Tests
 	public class StartupTests
 	{
 		[Fact]
-		public void J3_a_workbook_given_on_the_command_line_opens_with_its_used_range_selected()
+		public void A_workbook_given_on_the_command_line_opens_with_its_used_range_selected()
 		{
 			string csv = Ui.File("a.csv", ",,", ",1,2", ",3,4", ",5,6");
 			Ui.Main(form =>
@@ -22,7 +22,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J4_the_Start_dialog_chooses_how_to_read()
+		public void The_Start_dialog_chooses_how_to_read()
 		{
 			// An empty folder is refused and the dialog stays; Cancel then ends the program.
 			string a = Ui.File("a.csv", "1,2", "3,4");
@@ -65,7 +65,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J1_start_up_needs_Excel_and_the_viewer_install_key()
+		public void Start_up_needs_Excel_and_the_viewer_install_key()
 		{
 			// Without Excel's automation assembly: NEED_EXCEL, in a domain whose folder lacks it.
 			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N"));
@@ -103,7 +103,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J15_closing_asks_first_saves_the_settings_and_quits_Excel()
+		public void Closing_asks_first_saves_the_settings_and_quits_Excel()
 		{
 			string csv = Ui.File("a.csv", "1,2", "3,4", "5,6", "7,8");
 			Excel.Application excel = null;
@@ -133,7 +133,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J16_the_workbook_cannot_be_closed_from_Excels_window()
+		public void The_workbook_cannot_be_closed_from_Excels_window()
 		{
 			string a = Ui.File("a.csv", "1,2", "3,4");
 			string b = Ui.File("b.csv", "5,6", "7,8");

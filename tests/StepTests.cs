@@ -15,7 +15,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J9_several_workbooks_are_written_as_time_steps()
+		public void Several_workbooks_are_written_as_time_steps()
 		{
 			string[] books = { Ui.File("t0.csv", "1,2", "3,4", "5,6"), Ui.File("t1.csv", "11,12", "13,14", "15,16"), Ui.File("t2.csv", "21,22", "23,24", "25,26") };
 			Ui.Main(form =>
@@ -87,7 +87,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J10_several_steps_are_cut_from_one_sheet()
+		public void Several_steps_are_cut_from_one_sheet()
 		{
 			Ui.Main(form =>
 			{
@@ -132,7 +132,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J11_time_labels_come_from_a_cell_for_each_step()
+		public void Time_labels_come_from_a_cell_for_each_step()
 		{
 			Ui.Main(form =>
 			{
@@ -179,7 +179,7 @@ namespace Excel2FLD.Tests
 		}
 
 		[Fact]
-		public void J17_the_file_list_orders_and_edits_the_steps()
+		public void The_file_list_orders_and_edits_the_steps()
 		{
 			string a = Ui.File("a.csv", "1,2", "3,4"), b = Ui.File("b.csv", "1,2", "3,4"), c = Ui.File("c.csv", "1,2", "3,4");
 			Ui.Main(form =>
