@@ -1231,6 +1231,8 @@ namespace Excel2FLD
             string[] valfilenames_out = new string[file_num];
             string value_land_path = String.Empty;
             string step_valfolder_name = String.Empty;
+            // Grid coordinates go in <name>_cod.dat next to the .fld, with one step or several.
+            coodfile_path += @"\" + System.IO.Path.GetFileNameWithoutExtension(Save_Fname_tBox.Text) + "_cod.dat";
 
             if (multiExcel_flag == true || OneFileM_flag == true)
             {
@@ -1252,9 +1254,7 @@ namespace Excel2FLD
             }
             else
             {
-                // Single-step output writes <name>_val.dat, and <name>_cod.dat for grid
-                // coordinates, next to the .fld.
-                coodfile_path += @"\" + System.IO.Path.GetFileNameWithoutExtension(Save_Fname_tBox.Text) + "_cod.dat";
+                // Single-step output writes <name>_val.dat next to the .fld.
                 datafile_path += @"\" + System.IO.Path.GetFileNameWithoutExtension(Save_Fname_tBox.Text) + "_val.dat";
             }
 

@@ -106,10 +106,13 @@ namespace Excel2FLD.Tests
 				rows.Value = 2;
 				Assert.DoesNotContain(Resources.Total_pNum_over, check.Text);
 
+				Ui.Get<CheckBox>(form, "OutCoord_check").Checked = true;
 				string[] fld = Ui.Export(form);
 				string name = Path.GetFileNameWithoutExtension(Ui.Get<TextBox>(form, "Save_Fname_tBox").Text);
 				Assert.Contains("nstep = 3", fld);
 				Assert.Equal(new[] { "13", "14", "11", "12" }, Numbers(Ui.Output(form, name + "/val1.dat")));
+				Assert.Contains("coord 1  file=" + name + "_cod.dat filetype=ascii skip=2 stride=1", fld);
+				Assert.Equal(new[] { "0", "2", "0", "8" }, File.ReadAllLines(Ui.Output(form, name + "_cod.dat")).Skip(2));
 
 				Ui.Get<TabControl>(form, "Format_Tab").SelectedIndex = 1;
 				Ui.Get<RadioButton>(form, "scat_rBtn").Checked = true;
